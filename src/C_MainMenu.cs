@@ -139,7 +139,7 @@ public class C_MainMenu : MonoBehaviour
         {
             YManager.OpenSite();
         }
-        else if(_button == C_Enums.Button.Exit)
+        else if(_button == C_Enums.Button.Quit)
         {
             YManager.AppTryExit();
         }

@@ -57,7 +57,7 @@ public class C_Select : MonoBehaviour
                 mh_bg_selectType_3.SetActive(false);
                 break;
 
-            case C_Enums.GameMode.Yovo:
+            case C_Enums.GameMode.Dradetec:
                 mh_bg_selectType_0.SetActive(false);
                 mh_bg_selectType_1.SetActive(false);
                 mh_bg_selectType_2.SetActive(false);
