@@ -170,6 +170,9 @@ public class C_MainMenu : MonoBehaviour
         mc_Select.f_ShowGameMode();
         mc_Select.f_ShowLevels(mc_GameLevel.f_GetGameMode());
         mc_GameLevel.gameObject.SetActive(false);
+        mc_GameResultMenu.gameObject.SetActive(false);
+        // Leaving from the pause screen ends the pause, so the next level's pause stops its sounds.
+        C_GameLevel.f_SetGamePaused(false);
     }
 
     public void OnReplay(object _params)

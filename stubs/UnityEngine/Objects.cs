@@ -227,13 +227,14 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            CollectInChildren(this, list);
+            CollectInChildren(this, list, true);
             return list.ToArray();
         }
 
-        private static void CollectInChildren<T>(GameObject g, List<T> list)
+        // As in Unity, the object called on is always searched; its descendants only while active.
+        private static void CollectInChildren<T>(GameObject g, List<T> list, bool self = false)
         {
-            if (g.activeInHierarchy)
+            if (self || g.activeInHierarchy)
                 foreach (Component c in g.m_components)
                     if (c is T t && c) list.Add(t);
             foreach (Transform child in g.m_transform.m_children)

@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Starts the host as the player would (its own process, so the game's once-only static setup runs
+/// once), types the commands and returns what it printed. Each run gets its own PlayerPrefs file
+/// unless one is given, so progress can be carried from one run to the next.
+/// </summary>
+public static class C_HostRun
+{
+    public static string f_NewPrefs()
+    {
+        return Path.Combine(Path.GetTempPath(), "cafe-prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+    }
+
+    public static string f_Run(string _commands, string _prefs = null, string _args = "")
+    {
+        ProcessStartInfo _info = new ProcessStartInfo("dotnet", "\"" + typeof(C_Host).Assembly.Location + "\" " + _args)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false
+        };
+        _info.Environment["CAFE_PLAYERPREFS"] = _prefs ?? f_NewPrefs();
+        using (Process _process = Process.Start(_info))
+        {
+            _process.StandardInput.Write(_commands.Replace("; ", "\n") + "\n");
+            _process.StandardInput.Close();
+            string _output = _process.StandardOutput.ReadToEnd();
+            _process.WaitForExit();
+            return _output;
+        }
+    }
+
+    /// <summary>
+    /// The part of the output after the given command's echo (the last one that matches).
+    /// </summary>
+    public static string f_After(string _output, string _command)
+    {
+        int _index = _output.LastIndexOf("> " + _command + "\n", StringComparison.Ordinal);
+        return _index < 0 ? "" : _output.Substring(_index);
+    }
+}
