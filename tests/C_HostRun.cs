@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
@@ -34,11 +35,13 @@ public static class C_HostRun
     }
 
     /// <summary>
-    /// The part of the output after the given command's echo (the last one that matches).
+    /// The output of each look, in the order typed.
     /// </summary>
-    public static string f_After(string _output, string _command)
+    public static List<string> f_Looks(string _output)
     {
-        int _index = _output.LastIndexOf("> " + _command + "\n", StringComparison.Ordinal);
-        return _index < 0 ? "" : _output.Substring(_index);
+        List<string> _looks = new List<string>();
+        foreach (string _part in _output.Split("\n> "))
+            if (_part.StartsWith("look")) _looks.Add(_part);
+        return _looks;
     }
 }
