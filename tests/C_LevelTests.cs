@@ -46,6 +46,9 @@ public class C_LevelTests
         Assert.Contains("sprite timer_digit_1 UI/Timer/number_2 ", _looks[0]);
         Assert.Contains("sprite timer_digit_2 UI/Timer/number_3 ", _looks[0]);
         Assert.Contains("sprite clientsCounter_number UI/Counter/number_2 ", _looks[0]);
+        // The timer and the pause button are pinned to the left and right screen edges.
+        Assert.Contains("sprite timer_digit_0 UI/Timer/number_0 at (72, 660)", _looks[0]);
+        Assert.Contains("sprite but_pause UI/Buttons/Pause at (1208, 660) [click]", _looks[0]);
         Assert.Contains("sound au_soundLoop Audio/Steps loop", _looks[0]);
         Assert.DoesNotContain("at (640, ", f_Line(_looks[0], "sprite client_head"));
         Assert.Contains("at (640, ", f_Line(_looks[1], "sprite client_head"));
