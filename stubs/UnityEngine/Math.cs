@@ -91,40 +91,6 @@ namespace UnityEngine
         }
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Rotation matrix of q = qy*qx*qz (R = Ry*Rx*Rz).
-                double X = x, Y = y, Z = z, W = w;
-                double r02 = 2 * (X * Z + W * Y), r10 = 2 * (X * Y + W * Z), r11 = 1 - 2 * (X * X + Z * Z);
-                double r12 = 2 * (Y * Z - W * X), r22 = 1 - 2 * (X * X + Y * Y);
-                double r00 = 1 - 2 * (Y * Y + Z * Z), r20 = 2 * (X * Z - W * Y);
-                double sx = Math.Max(-1.0, Math.Min(1.0, -r12));
-                double ax = Math.Asin(sx), ay, az;
-                if (Math.Abs(sx) < 0.9999995)
-                {
-                    ay = Math.Atan2(r02, r22);
-                    az = Math.Atan2(r10, r11);
-                }
-                else
-                {
-                    ay = Math.Atan2(-r20, r00);
-                    az = 0;
-                }
-                const double r2d = 180.0 / Math.PI;
-                return new Vector3(Wrap(ax * r2d), Wrap(ay * r2d), Wrap(az * r2d));
-            }
-        }
-
-        private static float Wrap(double deg)
-        {
-            deg %= 360.0;
-            if (deg < 0) deg += 360.0;
-            float f = (float)deg;
-            return f >= 360f || f == 0f ? 0f : f;
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -166,8 +132,6 @@ namespace UnityEngine
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
         public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
         public static Color white => new Color(1f, 1f, 1f, 1f);
-        public static Color black => new Color(0f, 0f, 0f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -235,7 +199,6 @@ namespace UnityEngine
     {
         private static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         public static int Range(int minInclusive, int maxExclusive) =>
             maxExclusive <= minInclusive ? minInclusive : rng.Next(minInclusive, maxExclusive);
