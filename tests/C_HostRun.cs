@@ -35,6 +35,14 @@ public static class C_HostRun
     }
 
     /// <summary>
+    /// The commands that go from the main menu to a mode's level screen.
+    /// </summary>
+    public static string f_LevelScreen(string _mode)
+    {
+        return "click but_play; wait 1.5; click mode_" + _mode + "; wait 1.5; ";
+    }
+
+    /// <summary>
     /// The output of each look, in the order typed.
     /// </summary>
     public static List<string> f_Looks(string _output)

@@ -10,7 +10,7 @@ public class C_LevelTests
 {
     private static string f_Start(string _mode, string _level = "level_1")
     {
-        return "click but_play; wait 1.5; click mode_" + _mode + "; wait 1.5; click " + _level + "; wait 8; ";
+        return C_HostRun.f_LevelScreen(_mode) + "click " + _level + "; wait 8; ";
     }
 
     private static string f_Repeat(string _commands, int _count)
@@ -41,7 +41,7 @@ public class C_LevelTests
     [Fact]
     public void LevelStartsWithTimerCounterClientOrderAndHelper()
     {
-        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run("click but_play; wait 1.5; click mode_Cake; wait 1.5; click level_1; wait 1; look; wait 7; look"));
+        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(C_HostRun.f_LevelScreen("Cake") + "click level_1; wait 1; look; wait 7; look"));
         Assert.Contains("sprite room_bg_Cake ", _looks[0]);
         Assert.Contains("sprite timer_digit_1 UI/Timer/number_2 ", _looks[0]);
         Assert.Contains("sprite timer_digit_2 UI/Timer/number_3 ", _looks[0]);
@@ -126,7 +126,7 @@ public class C_LevelTests
     {
         string _prefs = C_HostRun.f_NewPrefs();
         File.WriteAllText(_prefs, "0=15\n1=0\n2=0\n3=0\n");
-        string _commands = "click but_play; wait 1.5; click mode_Cake; wait 1.5; click arrow_right; wait 0.5; click level_8; wait 8; " + f_Repeat(f_Cake(3.5f) + "wait 10; ", 6) + "look";
+        string _commands = C_HostRun.f_LevelScreen("Cake") + "click arrow_right; wait 0.5; click level_8; wait 8; " + f_Repeat(f_Cake(3.5f) + "wait 10; ", 6) + "look";
         string _look = C_HostRun.f_Looks(C_HostRun.f_Run(_commands, _prefs))[0];
         Assert.Contains("sprite resultMenu UI/Result/winLast_0 ", _look);
         Assert.Contains("sprite result_levels ", _look);
@@ -150,7 +150,7 @@ public class C_LevelTests
     [Fact]
     public void PauseStopsTimeAndSoundsAndPlayResumes()
     {
-        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run("click but_play; wait 1.5; click mode_Cake; wait 1.5; click level_1; wait 1; click but_pause; wait 1; look; wait 10; look; click pause_play; wait 1; look"));
+        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(C_HostRun.f_LevelScreen("Cake") + "click level_1; wait 1; click but_pause; wait 1; look; wait 10; look; click pause_play; wait 1; look"));
         Assert.Contains("sprite pauseMenu UI/Pause/bg_0 ", _looks[0]);
         Assert.DoesNotContain("sound au_soundLoop", _looks[0]);
         Assert.Equal(f_Line(_looks[0], "sprite client_head"), f_Line(_looks[1], "sprite client_head"));

@@ -71,7 +71,7 @@ public class C_MenuTests
     {
         string _prefs = C_HostRun.f_NewPrefs();
         File.WriteAllText(_prefs, "0=2\n1=0\n2=0\n3=0\n");
-        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run("click but_play; wait 1.5; click mode_Cake; wait 1.5; look; click arrow_right; wait 1.5; look", _prefs));
+        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(C_HostRun.f_LevelScreen("Cake") + "look; click arrow_right; wait 1.5; look", _prefs));
         string _page1 = _looks[0], _page2 = _looks[1];
         Assert.Contains("sprite level_1_completed ", _page1);
         Assert.Contains("sprite level_2_completed ", _page1);
@@ -97,7 +97,7 @@ public class C_MenuTests
     [Fact]
     public void LockedLevelStaysAndOpenLevelStarts()
     {
-        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run("click but_play; wait 1.5; click mode_Cake; wait 1.5; click level_2; wait 1.5; look; click level_1; wait 1.5; look"));
+        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(C_HostRun.f_LevelScreen("Cake") + "click level_2; wait 1.5; look; click level_1; wait 1.5; look"));
         Assert.Contains("sprite level_2_lock ", _looks[0]);
         Assert.DoesNotContain("sprite room_bg_Cake ", _looks[0]);
         Assert.Contains("sprite room_bg_Cake ", _looks[1]);
@@ -114,7 +114,7 @@ public class C_MenuTests
         foreach (string _key in new[] { "0", "1", "2", "3" }) Assert.Contains(_key + "=0", _saved);
 
         File.WriteAllText(_prefs, File.ReadAllText(_prefs).Replace("1=0", "1=3"));
-        string _look = C_HostRun.f_Looks(C_HostRun.f_Run("click but_play; wait 1.5; click mode_Cocktail; wait 1.5; look", _prefs))[0];
+        string _look = C_HostRun.f_Looks(C_HostRun.f_Run(C_HostRun.f_LevelScreen("Cocktail") + "look", _prefs))[0];
         Assert.Contains("sprite level_3_completed ", _look);
         Assert.DoesNotContain("sprite level_4_lock ", _look);
         Assert.Contains("sprite level_5_lock ", _look);
