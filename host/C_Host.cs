@@ -42,9 +42,7 @@ public static class C_Host
     /// </summary>
     private static void f_BuildPlugins()
     {
-        GameObject _camera = C_Scene.f_Obj("Main Camera", null, 0, 0, -10);
-        _camera.tag = "MainCamera";
-        _camera.AddComponent<Camera>();
+        C_Scene.f_Camera();
         C_Scene.f_Obj("plugins", null, 0, 0, 0).AddComponent<CyraTo.C_OnGUI>();
     }
 

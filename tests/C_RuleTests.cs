@@ -78,7 +78,7 @@ public class C_RuleTests
             C_Level.f_Init();
             C_db.f_Set(C_Enums.GameMode.Cocktail, 9);
             _scene.mc_SelectLevels.f_Set(C_Enums.GameMode.Cocktail, 1);
-            Transform _root = _scene.mc_Select.transform;
+            Transform _root = _scene.mc_SelectLevels.transform.parent;
             bool f_Active(string _name) => f_Find(_root, _name).gameObject.activeSelf;
             string f_Sprite(string _name) => f_Find(_root, _name).GetComponent<SpriteRenderer>().sprite.name;
 
