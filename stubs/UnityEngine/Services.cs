@@ -154,19 +154,12 @@ namespace UnityEngine
         private void Advance(float dt)
         {
             if (m_paused) return;
-            if (m_playing)
+            // A looping source plays until stopped; only a single play runs out.
+            if (m_playing && !loop) m_time += dt;
+            if (m_playing && (clip == null || (!loop && m_time + 1e-6 >= clip.length)))
             {
-                if (clip == null) { m_playing = false; m_time = 0; }
-                else
-                {
-                    m_time += dt;
-                    double len = clip.length;
-                    if (m_time + 1e-6 >= len)
-                    {
-                        if (loop && len > 0) m_time = Math.Max(0, m_time - len * Math.Floor((m_time + 1e-6) / len));
-                        else { m_playing = false; m_time = 0; }
-                    }
-                }
+                m_playing = false;
+                m_time = 0;
             }
             for (int i = 0; i < m_oneShots.Count; i++)
             {
