@@ -89,8 +89,8 @@ public class C_GameResultMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Grows from 0 to full scale over 0.5 s. The loop can end just short of 1, because the scale
-    /// is not set to exactly 1 afterwards.
+    /// Grows from 0 to full scale over 0.5 s; the last lerp step can stop short of 1, so the scale
+    /// is set exactly after the loop.
     /// </summary>
     System.Collections.IEnumerator scaleAnimation()
     {
@@ -106,5 +106,6 @@ public class C_GameResultMenu : MonoBehaviour
             currentTime += Time.deltaTime;
             yield return null;
         }
+        this.gameObject.transform.localScale = scaleMax;
     }
 }

@@ -143,6 +143,7 @@ public class C_LevelTests
         Assert.EndsWith("2", f_Line(_looks[1], "sprite client_head").Split(' ')[2]);
         Assert.Contains("sprite resultMenu UI/Result/lose_0 ", _looks[1]);
         Assert.Contains("sprite result_replay ", _looks[1]);
+        Assert.Contains("at (856, 106)", f_Line(_looks[1], "sprite result_replay "));
         Assert.Contains("sprite result_levels ", _looks[1]);
         Assert.DoesNotContain("sprite result_next ", _looks[1]);
     }
