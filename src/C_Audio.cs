@@ -72,7 +72,7 @@ public class C_Audio : MonoBehaviour
         // each other off.
         au_sound_UI.PlayOneShot(mmp_clip[_index]);
     }
-    public static void f_SetVolumeUI(int value)
+    public static void f_SetVolumeUI(float value)
     {
         au_sound_UI.volume = value;
     }
@@ -122,7 +122,8 @@ public class C_Audio : MonoBehaviour
 
     private static AudioSource f_GetSource()
     {
-        AudioSource au_sound = new AudioSource();
+        // When all four are busy, the first pooled source is cut off and reused.
+        AudioSource au_sound = au_sounds_FX[0];
         for (int l_i = 0; l_i < 4; l_i++)
         {
             if (!au_sounds_FX[l_i].isPlaying) au_sound = au_sounds_FX[l_i];

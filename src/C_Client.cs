@@ -160,7 +160,7 @@ public class C_Client : MonoBehaviour {
 
     IEnumerator emotionAnimation(object[] parms) {
         float startYHead = mh_head.transform.localPosition.y;
-        float endYHead = 0;
+        float endYHead = startYHead;
         Vector3 startPosHead = new Vector3(mh_head.transform.localPosition.x
                                             , startYHead
                                             , mh_head.transform.localPosition.z);

@@ -817,6 +817,7 @@ public class C_GameLevel : MonoBehaviour
                 else if(f_GetGameState() == -1)
                 {
                     C_OrderItem.f_SetState(false);
+                    f_SetOrderFollowingState(false);
 
                     if(mh_objCake.activeSelf)
                     {

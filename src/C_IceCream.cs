@@ -129,7 +129,7 @@ public class C_IceCream : MonoBehaviour {
         // These colors are indexed by the jam type (parms[2] in jamAnimation). The array has 5
         // slots, so only jam types 0..4 have a line color.
         mm_jamLinesColors[0] = new Color(0.29f, 0.058f, 0.058f);
-        mm_jamLinesColors[1] = new Color(0.94f, 0.6f, 0f, 29f);
+        mm_jamLinesColors[1] = new Color(0.94f, 0.6f, 0.29f);
         mm_jamLinesColors[2] = new Color(1f, 0.019f, 0.215f);
         mm_jamLinesColors[3] = new Color(0.94f, 0.84f, 0.29f);
         mm_jamLinesColors[4] = new Color(0.68f, 0.94f, 0.29f);
@@ -408,7 +408,7 @@ public class C_IceCream : MonoBehaviour {
         mh_objSpoon.SetActive(false);
         mh_objSpoon.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
 
-        foreach (SpriteRenderer sprend in mh_objSpoon.GetComponentsInChildren<SpriteRenderer>()) {
+        foreach (SpriteRenderer sprend in mh_objSpoon.GetComponentsInChildren<SpriteRenderer>(true)) {
             sprend.color = new Color(1f, 1f, 1f, 1f);
         }
     }

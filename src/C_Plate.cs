@@ -191,9 +191,7 @@ public class C_Plate : MonoBehaviour
             foreach (Collider _collider in mh_long.GetComponentsInChildren<Collider>())
                 _collider.enabled = true;
 
-            // Here the round object stays active while its colliders are turned off, so its
-            // renderers still show under the long shape.
-            mh_round.SetActive(true);
+            mh_round.SetActive(false);
             foreach (Collider _collider in mh_round.GetComponentsInChildren<Collider>())
                 _collider.enabled = false;
 

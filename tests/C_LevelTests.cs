@@ -74,14 +74,16 @@ public class C_LevelTests
     [Fact]
     public void ServedCocktailUsesTheBlender()
     {
-        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(f_Start("Cocktail") + "click client; wait 1.5; drag plate_0 table_cocktail; wait 6; drag plate_0 table_cocktail; wait 6; look; click blender; wait 8; look; "
+        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(f_Start("Cocktail") + "click client; wait 1.5; look plate_0_round; drag plate_0 table_cocktail; wait 6; drag plate_0 table_cocktail; wait 6; look; click blender; wait 8; look; "
             + f_Repeat("drag plate_0 table_cocktail; wait 5; ", 3) + "look; wait 3; drag table_cocktail client; wait 12; look"));
-        Assert.Contains("sprite blender Room/Cocktail/blender at (496, 420) [click]", _looks[0]);
-        Assert.DoesNotContain("sprite table_cocktail_juicePart_0 ", _looks[0]);
-        Assert.Contains("sprite table_cocktail_juicePart_0 ", _looks[1]);
-        Assert.DoesNotContain("sprite blender ", _looks[1]);
-        foreach (string _layer in new[] { "tube", "decoration", "fruit" }) Assert.Contains("sprite table_cocktail_" + _layer + " ", _looks[2]);
-        Assert.Contains("sprite clientsCounter_number UI/Counter/number_1 ", _looks[3]);
+        // The cups' long plate shape shows alone.
+        Assert.Contains("no active object named plate_0_round", _looks[0]);
+        Assert.Contains("sprite blender Room/Cocktail/blender at (496, 420) [click]", _looks[1]);
+        Assert.DoesNotContain("sprite table_cocktail_juicePart_0 ", _looks[1]);
+        Assert.Contains("sprite table_cocktail_juicePart_0 ", _looks[2]);
+        Assert.DoesNotContain("sprite blender ", _looks[2]);
+        foreach (string _layer in new[] { "tube", "decoration", "fruit" }) Assert.Contains("sprite table_cocktail_" + _layer + " ", _looks[3]);
+        Assert.Contains("sprite clientsCounter_number UI/Counter/number_1 ", _looks[4]);
     }
 
     [Fact]
@@ -146,6 +148,16 @@ public class C_LevelTests
         Assert.Contains("at (856, 106)", f_Line(_looks[1], "sprite result_replay "));
         Assert.Contains("sprite result_levels ", _looks[1]);
         Assert.DoesNotContain("sprite result_next ", _looks[1]);
+    }
+
+    [Fact]
+    public void OrderHeldWhenTimeRunsOutIsLetGoSoTheReplayServesOnlyByDragging()
+    {
+        string _dish = "click client; wait 1.5; " + f_Repeat("drag plate_0 table_cake; wait 4; ", 6);
+        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(f_Start("Cake") + _dish + "wait 121.9; drag table_cake client; wait 3; click result_replay; wait 8; "
+            + _dish + "wait 3; click 640 700; wait 12; look; drag table_cake client; wait 12; look"));
+        Assert.Contains("sprite clientsCounter_number UI/Counter/number_2 ", _looks[0]);
+        Assert.Contains("sprite clientsCounter_number UI/Counter/number_1 ", _looks[1]);
     }
 
     [Fact]

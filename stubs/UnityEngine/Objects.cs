@@ -224,21 +224,22 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T[] GetComponentsInChildren<T>()
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            CollectInChildren(this, list, true);
+            CollectInChildren(this, list, includeInactive, true);
             return list.ToArray();
         }
 
-        // As in Unity, the object called on is always searched; its descendants only while active.
-        private static void CollectInChildren<T>(GameObject g, List<T> list, bool self = false)
+        // As in Unity, the object called on is always searched; its descendants only while active,
+        // unless inactive ones are asked for.
+        private static void CollectInChildren<T>(GameObject g, List<T> list, bool includeInactive, bool self = false)
         {
-            if (self || g.activeInHierarchy)
+            if (self || includeInactive || g.activeInHierarchy)
                 foreach (Component c in g.m_components)
                     if (c is T t && c) list.Add(t);
             foreach (Transform child in g.m_transform.m_children)
-                if (child.m_gameObject != null) CollectInChildren(child.m_gameObject, list);
+                if (child.m_gameObject != null) CollectInChildren(child.m_gameObject, list, includeInactive);
         }
 
         public T GetComponentInParent<T>()
