@@ -18,9 +18,14 @@ public class C_LevelTests
         return string.Concat(Enumerable.Repeat(_commands, _count));
     }
 
+    private static string f_CakeLayers(float _stepWait = 4)
+    {
+        return "click client; wait 1.5; " + f_Repeat("drag plate_0 table_cake; wait " + _stepWait + "; ", 6);
+    }
+
     private static string f_Cake(float _stepWait = 4)
     {
-        return "click client; wait 1.5; " + f_Repeat("drag plate_0 table_cake; wait " + _stepWait + "; ", 6) + "wait 3; drag table_cake client; ";
+        return f_CakeLayers(_stepWait) + "wait 3; drag table_cake client; ";
     }
 
     /// <summary>
@@ -153,9 +158,8 @@ public class C_LevelTests
     [Fact]
     public void OrderHeldWhenTimeRunsOutIsLetGoSoTheReplayServesOnlyByDragging()
     {
-        string _dish = "click client; wait 1.5; " + f_Repeat("drag plate_0 table_cake; wait 4; ", 6);
-        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(f_Start("Cake") + _dish + "wait 121.9; drag table_cake client; wait 3; click result_replay; wait 8; "
-            + _dish + "wait 3; click 640 700; wait 12; look; drag table_cake client; wait 12; look"));
+        List<string> _looks = C_HostRun.f_Looks(C_HostRun.f_Run(f_Start("Cake") + f_CakeLayers() + "wait 121.9; drag table_cake client; wait 3; click result_replay; wait 8; "
+            + f_CakeLayers() + "wait 3; click 640 700; wait 12; look; drag table_cake client; wait 12; look"));
         Assert.Contains("sprite clientsCounter_number UI/Counter/number_2 ", _looks[0]);
         Assert.Contains("sprite clientsCounter_number UI/Counter/number_1 ", _looks[1]);
     }
