@@ -479,8 +479,8 @@ public class C_GameLevel : MonoBehaviour
     }    
 
     /// <summary>
-    /// timeScale 0 stops time-based motion. The Play branch of onButtonCick turns the menu off but
-    /// does not change timeScale.
+    /// timeScale 0 stops time-based motion. The Play and Replay branches of onButtonCick do not
+    /// change timeScale, because C_Button.f_Click sets it back to 1 before any button reaches them.
     /// </summary>
     public void f_SetPauseMenu()
     {
