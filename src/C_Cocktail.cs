@@ -112,7 +112,7 @@ public class C_Cocktail : MonoBehaviour
     {
         return m_currentColor;
     }
-    public void f_ResetCurentColor()
+    public void f_ResetCurrentColor()
     {
         m_currentColor = -1;
     }
@@ -232,7 +232,7 @@ public class C_Cocktail : MonoBehaviour
             // with the old one.
             mmh_objJuiceParts[i].color = Color.white;
         }
-        f_ResetCurentColor();
+        f_ResetCurrentColor();
         mh_tube.sprite = null;
         mh_decoration.sprite = null;
         mh_fruit.sprite = null;

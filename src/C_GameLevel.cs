@@ -400,11 +400,11 @@ public class C_GameLevel : MonoBehaviour
     /// Turns on only the chosen order object. The plate is hidden for cocktails. It then resets
     /// that order's contents and loads the tray for this level.
     /// </summary>
-    public void f_SetTable(int _oderType, int _levelNumber)
+    public void f_SetTable(int _orderType, int _levelNumber)
     {
-        m_orderType = _oderType;       
+        m_orderType = _orderType;       
 
-        switch(_oderType)
+        switch(_orderType)
         {
             case 0:
                 
@@ -423,7 +423,7 @@ public class C_GameLevel : MonoBehaviour
 
                 mh_objCake.GetComponent<C_Cake>().f_ResetCake();
                 mh_objCake.GetComponent<C_Cake>().f_ResetRenderers();
-                mc_TrayPlates.f_SetPlates(_oderType, _levelNumber, 0);
+                mc_TrayPlates.f_SetPlates(_orderType, _levelNumber, 0);
                 break;
 
             case 1:
@@ -443,7 +443,7 @@ public class C_GameLevel : MonoBehaviour
                 
                 mh_objCocktail.GetComponent<C_Cocktail>().f_ResetCocktail();
                 mh_objCocktail.GetComponent<C_Cocktail>().f_ResetRenderers();
-                mc_TrayPlates.f_SetPlates(_oderType, _levelNumber, 0);              
+                mc_TrayPlates.f_SetPlates(_orderType, _levelNumber, 0);              
                 break;
 
             case 2:
@@ -463,7 +463,7 @@ public class C_GameLevel : MonoBehaviour
 
                 mh_objIceCream.GetComponent<C_IceCream>().f_ResetIceCream();
                 mh_objIceCream.GetComponent<C_IceCream>().f_ResetRenderers();
-                mc_TrayPlates.f_SetPlates(_oderType, _levelNumber, 0);             
+                mc_TrayPlates.f_SetPlates(_orderType, _levelNumber, 0);             
                 break;
         }
     }    
@@ -479,7 +479,7 @@ public class C_GameLevel : MonoBehaviour
     }    
 
     /// <summary>
-    /// timeScale 0 stops time-based motion. The Play and Replay branches of onButtonCick do not
+    /// timeScale 0 stops time-based motion. The Play and Replay branches of onButtonClick do not
     /// change timeScale, because C_Button.f_Click sets it back to 1 before any button reaches them.
     /// </summary>
     public void f_SetPauseMenu()
@@ -627,12 +627,12 @@ public class C_GameLevel : MonoBehaviour
         return me_gameMode;
     }
 
-    public int f_GetlevelNumber()
+    public int f_GetLevelNumber()
     {
         return m_levelNumber;
     }
 
-    public void onButtonCick(C_Enums.Button _button)
+    public void onButtonClick(C_Enums.Button _button)
     {         
         if(_button == C_Enums.Button.Pause)
         {

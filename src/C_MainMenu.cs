@@ -68,7 +68,7 @@ public class C_MainMenu : MonoBehaviour
         }
         else if(_button == C_Enums.Button.GoSelectType || _button == C_Enums.Button.GoMenu)
         {
-            mc_Select.onButtonCick(_button);
+            mc_Select.onButtonClick(_button);
         }
         else if(_button == C_Enums.Button.GoSelectLevel)
         {
@@ -98,7 +98,7 @@ public class C_MainMenu : MonoBehaviour
             }
 
             // Runs for Pause, Replay and Play alike, after the pause state has been updated.
-            mc_GameLevel.onButtonCick(_button);
+            mc_GameLevel.onButtonClick(_button);
         }
         else if(_button == C_Enums.Button.SoundOn)
         {
@@ -188,7 +188,7 @@ public class C_MainMenu : MonoBehaviour
     {
         mc_GameResultMenu.gameObject.SetActive(false);
         mc_GameLevel.f_SetDarkBg(false);
-        mc_GameLevel.f_SetGameLevel(mc_GameLevel.f_GetGameMode(), mc_GameLevel.f_GetlevelNumber() + 1);
+        mc_GameLevel.f_SetGameLevel(mc_GameLevel.f_GetGameMode(), mc_GameLevel.f_GetLevelNumber() + 1);
     }
     #endregion 
 }

@@ -73,29 +73,29 @@ public class C_OrderItem : MonoBehaviour
     /// </summary>
     public static Dictionary<int, object> md_OrderItem = new Dictionary<int, object>();
 
-    private static bool m_isComleted = false;
+    private static bool m_isCompleted = false;
 
     [SerializeField]
     public SpriteRenderer[] mmh_items = new SpriteRenderer[7];
 
-    private Vector3[] mm_objOrdersLoclPositions = new Vector3[3];
+    private Vector3[] mm_objOrdersLocalPositions = new Vector3[3];
 
     public void f_Init()
     {
         mc_this = this;
-        mm_objOrdersLoclPositions[0] = mh_objOrder_cake.transform.localPosition;
-        mm_objOrdersLoclPositions[1] = mh_objOrder_cocktail.transform.localPosition;
-        mm_objOrdersLoclPositions[2] = mh_objOrder_icecream.transform.localPosition;
+        mm_objOrdersLocalPositions[0] = mh_objOrder_cake.transform.localPosition;
+        mm_objOrdersLocalPositions[1] = mh_objOrder_cocktail.transform.localPosition;
+        mm_objOrdersLocalPositions[2] = mh_objOrder_icecream.transform.localPosition;
     }
 
     public static void f_SetState(bool _state)
     {
-        m_isComleted = _state;
+        m_isCompleted = _state;
     }
 
     public static bool f_GetState()
     {
-        return m_isComleted;
+        return m_isCompleted;
     }
 
     /// <summary>
@@ -266,7 +266,7 @@ public class C_OrderItem : MonoBehaviour
 
         if (_gameMode == C_Enums.GameMode.Dradetec)
         {
-            int _newOrder = f_OrderRamdom();
+            int _newOrder = f_OrderRandom();
 
             f_MakeOrder(_newOrder, _levelNumber);
             f_SwitchMode((C_Enums.GameMode)_newOrder, _levelNumber);
@@ -279,7 +279,7 @@ public class C_OrderItem : MonoBehaviour
         return (int)_gameMode;
     }
 
-    private int f_OrderRamdom()
+    private int f_OrderRandom()
     {
         int _rand = Random.Range(0, 3);
         return _rand;

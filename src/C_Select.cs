@@ -95,7 +95,7 @@ public class C_Select : MonoBehaviour
         C_Fader.f_Start(gameObject, "OnGameMode", _gameMode);
     }
 
-    public void onButtonCick(C_Enums.Button _button)
+    public void onButtonClick(C_Enums.Button _button)
     {
         if (_button == C_Enums.Button.GoMenu)
         {

@@ -315,17 +315,17 @@ public class C_TrayPlates : MonoBehaviour
     public void f_FillPlates(Sprite[] _itemType, int _step, int _plateType)
     {
         List<int> elementNumbers = new List<int>();
-        int temp;
+        int elementNumber;
         // The sprite set must have at least as many entries as there are plates, or the redraw
         // loop never ends.
         for (int i = 0; i < mmc_plates.Length; i++)
         {
             do
             {
-                temp = Random.Range(0, _itemType.Length);
-            } while (elementNumbers.Contains(temp));
-            elementNumbers.Add(temp);
-            mmc_plates[i].f_SetElement(temp, _itemType[temp]);
+                elementNumber = Random.Range(0, _itemType.Length);
+            } while (elementNumbers.Contains(elementNumber));
+            elementNumbers.Add(elementNumber);
+            mmc_plates[i].f_SetElement(elementNumber, _itemType[elementNumber]);
             mmc_plates[i].f_SetCollider(_plateType);
 
             if (_itemType == mm_iceCreamBoxes)
@@ -357,15 +357,15 @@ public class C_TrayPlates : MonoBehaviour
     public void f_FillPlates(Sprite[] _itemType, int _step, int _stepType, int _plateType)
     {
         List<int> elementNumbers = new List<int>();
-        int temp;
+        int elementNumber;
         for (int i = 0; i < mmc_plates.Length; i++)
         {
             do
             {
-                temp = Random.Range(0, _itemType.Length);
-            } while (elementNumbers.Contains(temp));
-            elementNumbers.Add(temp);
-            mmc_plates[i].f_SetElement(temp, _itemType[temp]);
+                elementNumber = Random.Range(0, _itemType.Length);
+            } while (elementNumbers.Contains(elementNumber));
+            elementNumbers.Add(elementNumber);
+            mmc_plates[i].f_SetElement(elementNumber, _itemType[elementNumber]);
             mmc_plates[i].f_SetCollider(_plateType);
 
             if (_itemType == mm_cocktailTubes)

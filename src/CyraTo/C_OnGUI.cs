@@ -12,7 +12,7 @@ namespace CyraTo
         private int m_height;
         private int m_widthSpace;
         private int m_heightSpace;
-        private bool m_isBannerBackgraund;
+        private bool m_isBannerBackground;
 
         // Use this for initialization
         void Start ()
@@ -60,8 +60,8 @@ namespace CyraTo
 
             if (GUI.Button(new Rect(m_width, m_height * 3, m_width, m_height), "setBg"))
             {            
-                m_isBannerBackgraund = !m_isBannerBackgraund;
-                YManager.BannerSetBackground(m_isBannerBackgraund);
+                m_isBannerBackground = !m_isBannerBackground;
+                YManager.BannerSetBackground(m_isBannerBackground);
             }
 
             if (GUI.Button(new Rect(m_width, m_height * 4, m_width, m_height), "SetBgColor"))
