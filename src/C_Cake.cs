@@ -263,10 +263,9 @@ public class C_Cake : MonoBehaviour
     public void f_ResetRenderers()
     {
         // Store the cake renderers in a null state
-        Dictionary<int, object> mmh_stateCake = new Dictionary<int, object>();
         // Replaces the live renderer references with the ones f_GetCake returns; the dictionary
         // indices match f_GetRenderers (0 cup back ... 5 decoration).
-        mmh_stateCake = mc_nullStateObjects.f_GetCake();
+        Dictionary<int, object> mmh_stateCake = mc_nullStateObjects.f_GetCake();
 
         // Reset the sprite renderers
         mh_cupBack = (SpriteRenderer)mmh_stateCake[0];
@@ -600,10 +599,8 @@ public class C_Cake : MonoBehaviour
     {
         float _step = 0f;
 
-        Vector3 _endPos = mc_Client.f_GetHandsPosition();
-        // The cake lands 0.2 to the right of the hands and falls 0.25 from above; the first
-        // assignment is overwritten here.
-        _endPos = new Vector3(mc_Client.f_GetHandsPosition().x + 0.2f, mc_Client.f_GetHandsPosition().y, mc_Client.f_GetHandsPosition().z);
+        // The cake lands 0.2 to the right of the hands and falls 0.25 from above.
+        Vector3 _endPos = new Vector3(mc_Client.f_GetHandsPosition().x + 0.2f, mc_Client.f_GetHandsPosition().y, mc_Client.f_GetHandsPosition().z);
         Vector3 _startPos = new Vector3(_endPos.x, _endPos.y + 0.25f, _endPos.z);
 
         this.gameObject.transform.position = _startPos;

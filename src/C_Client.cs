@@ -274,7 +274,6 @@ public class C_Client : MonoBehaviour {
         float posYHead = mh_head.transform.localPosition.y;
         float posYBody = mh_body.transform.localPosition.y;
         float posYHands = -0.1f;
-        float posYClock = 0.5f;
 
         while (_step < 1f) {
 
@@ -636,7 +635,7 @@ public class C_Client : MonoBehaviour {
         // Fifteen fireworks spawn 0.015 s apart under mh_objFirework. hasAnimation is cleared 1 s
         // after the last one.
         for (int i = 0; i < 15; i++) {
-            GameObject _firework = Instantiate(m_fireworkPrefab, mh_objFirework.transform);
+            Instantiate(m_fireworkPrefab, mh_objFirework.transform);
 
             yield return new WaitForSeconds(0.015f);
         }

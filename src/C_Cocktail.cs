@@ -245,10 +245,9 @@ public class C_Cocktail : MonoBehaviour
     }
     public void f_ResetRenderers()
     {
-        Dictionary<int, object> defaultRenderers = new Dictionary<int, object>();
         // Replaces the renderer references themselves, not only their positions, with the stored
         // defaults.
-        defaultRenderers = mc_nullStateObjects.f_GetCocktail();
+        Dictionary<int, object> defaultRenderers = mc_nullStateObjects.f_GetCocktail();
         mh_objCup.transform.localPosition = (Vector3)defaultRenderers[0];
         mmh_objJuiceParts = (SpriteRenderer[])defaultRenderers[1];
         mh_tube = (SpriteRenderer)defaultRenderers[2];

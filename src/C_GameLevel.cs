@@ -493,8 +493,7 @@ public class C_GameLevel : MonoBehaviour
 
     static int f_GetRandomDifficulty()
     {
-        int l_difficulty = Random.Range(0, 15);
-        return l_difficulty;
+        return Random.Range(0, 15);
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ public class C_Helper : MonoBehaviour
     {
 
         // Passes whether a hint is showing, so the finger only fades out when it might be visible.
-        object[] parms = new object[1] { (m_isRunning == true) ? true : false }; 
+        object[] parms = new object[1] { m_isRunning }; 
         StartCoroutine("stopCount", parms);
     }
 

@@ -360,8 +360,7 @@ public class C_IceCream : MonoBehaviour {
     public void f_ResetRenderers() {
         // Swaps this object's renderer fields for the set supplied by mc_nullStateObjects. Its
         // keys 0..9 follow the same order as the indices in f_GetRenderers.
-        Dictionary<int, object> lDict = new Dictionary<int, object>();
-        lDict = mc_nullStateObjects.f_GetIceCream();
+        Dictionary<int, object> lDict = mc_nullStateObjects.f_GetIceCream();
 
         mh_vaseBack = (SpriteRenderer)lDict[0];
         mh_vaseFront = (SpriteRenderer)lDict[1];
@@ -554,9 +553,6 @@ public class C_IceCream : MonoBehaviour {
         // цвета для плавного исчезновения спрайта
         Color alphaZero = new Color(1f, 1f, 1f, 0f);
         Color alphaOne = new Color(1f, 1f, 1f, 1f);
-
-        // рендерер спрайта
-        SpriteRenderer _spriteDec = new SpriteRenderer();
 
         // позиция назначения шарика
         Vector3 endBallPosLoc = Vector3.zero;

@@ -113,7 +113,6 @@ public class C_OrderItem : MonoBehaviour
             md_OrderItem.Add(1, Random.Range(0, 5)); // cake size
             md_OrderItem.Add(2, Random.Range(0, 5)); // cream
             List<Toppings> _toppings = new List<Toppings>();
-            List<Decorations> _decorations = new List<Decorations>();
 
 
             List<int> _types = new List<int>();
@@ -281,8 +280,7 @@ public class C_OrderItem : MonoBehaviour
 
     private int f_OrderRandom()
     {
-        int _rand = Random.Range(0, 3);
-        return _rand;
+        return Random.Range(0, 3);
     }
 
     public void f_ResetOrder()

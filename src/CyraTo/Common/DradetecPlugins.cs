@@ -19,7 +19,7 @@ namespace CyraTo.Common
         public EventParamsAd(int _adUnitNetwork, AdUnitType _adUnitType, int _adUnitIndex)
         {
             m_adUnitNetwork = (AdUnitNetwork) _adUnitNetwork;
-            m_adUnitType = (AdUnitType)_adUnitType;
+            m_adUnitType = _adUnitType;
             m_adUnitIndex = _adUnitIndex;
         }
 
