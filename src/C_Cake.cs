@@ -141,7 +141,7 @@ public class C_Cake : MonoBehaviour
         mh_decoration.sprite = mm_decorations[(int)_dict[4]];
 
         // Start the cake preview process
-        mc_Helper.f_StartCount(0, -1);
+        mc_Helper.f_StartCount((int)C_Enums.OrderType.E_Cake, -1);
     }
 
     // Sets the cake based on the provided level, step, and element type
@@ -230,7 +230,7 @@ public class C_Cake : MonoBehaviour
         yield return new WaitForSeconds(2f);
 
         // Set the plates for the tray
-        mc_TrayPlates.f_SetPlates(0, (int)parms[0], (int)parms[1]);
+        mc_TrayPlates.f_SetPlates((int)C_Enums.OrderType.E_Cake, (int)parms[0], (int)parms[1]);
     }
 
     public void f_ResetCake()

@@ -134,7 +134,7 @@ public class C_Cocktail : MonoBehaviour
         mh_tube.sprite = mm_tubes[(int)_dict[2]];
         mh_decoration.sprite = mm_decorations[(int)_dict[3]];
         mh_fruit.sprite = mm_fruits[(int)_dict[4]];
-        mc_Helper.f_StartCount(1, -1);
+        mc_Helper.f_StartCount((int)C_Enums.OrderType.E_Cocktail, -1);
     }
     /// <summary>
     /// _step runs 1 to 6; any other value sets nothing but still schedules the tray refresh below.
@@ -215,7 +215,7 @@ public class C_Cocktail : MonoBehaviour
         // Marks the tray as filling for the whole 2-second wait before the next plates appear.
         C_GameLevel.f_SetTrayFillingState(true);
         yield return new WaitForSeconds(2.0f);
-        mc_TrayPlates.f_SetPlates(1, (int)parms[0], (int)parms[1]);
+        mc_TrayPlates.f_SetPlates((int)C_Enums.OrderType.E_Cocktail, (int)parms[0], (int)parms[1]);
     }
     public void f_ResetCocktail()
     {
@@ -274,7 +274,7 @@ public class C_Cocktail : MonoBehaviour
         // Reports the mix only after a base has been chosen, that is, from step 2 on.
         if(_step > 1)
         {
-            mc_GameLevel.f_UpdateStep(1, f_GetCurrentColor());
+            mc_GameLevel.f_UpdateStep((int)C_Enums.OrderType.E_Cocktail, f_GetCurrentColor());
         }
     }
     public void f_SetButtonState(bool _state)

@@ -292,7 +292,7 @@ public class C_GameLevel : MonoBehaviour
 
     public void f_FailClient()
     {
-        mc_Client.f_SetEmotion(2);
+        mc_Client.f_SetEmotion((int)C_Enums.ClientEmotion.E_Sad);
     }
     
 
@@ -388,7 +388,7 @@ public class C_GameLevel : MonoBehaviour
         // The full reset clears lists, coroutines and the order. Reset 3 then puts the cake,
         // cocktail and ice cream back at their rest positions before the client enters.
         f_ResetLevel(0);
-        f_ResetLevel(3);
+        f_ResetLevel((int)C_Enums.LevelReset.E_ClientQueue);
 
         mc_Client.f_SetParameters(_gameMode, _levelNumber);
         mc_Client.f_GoIn();
@@ -406,7 +406,7 @@ public class C_GameLevel : MonoBehaviour
 
         switch(_orderType)
         {
-            case 0:
+            case (int)C_Enums.OrderType.E_Cake:
                 
                 if(!mh_objCake.activeSelf)
                 {
@@ -426,7 +426,7 @@ public class C_GameLevel : MonoBehaviour
                 mc_TrayPlates.f_SetPlates(_orderType, _levelNumber, 0);
                 break;
 
-            case 1:
+            case (int)C_Enums.OrderType.E_Cocktail:
 
                 if(!mh_objCocktail.activeSelf)
                 {
@@ -446,7 +446,7 @@ public class C_GameLevel : MonoBehaviour
                 mc_TrayPlates.f_SetPlates(_orderType, _levelNumber, 0);              
                 break;
 
-            case 2:
+            case (int)C_Enums.OrderType.E_IceCream:
                 
                 if(!mh_objIceCream.activeSelf)
                 {
@@ -503,7 +503,7 @@ public class C_GameLevel : MonoBehaviour
     /// </summary>
     public void f_ResetLevel(int _reset)
     {        
-        if(_reset == 0 || _reset == 1)
+        if(_reset == 0 || _reset == (int)C_Enums.LevelReset.E_ClientGoIn)
         {
             if(_reset == 0)
             {
@@ -520,7 +520,7 @@ public class C_GameLevel : MonoBehaviour
 
                     mc_Helper.f_StopCount();
 
-                    mc_Client.f_SetNumberByQueue(1);
+                    mc_Client.f_SetNumberByQueue((int)C_Enums.ClientNumberByQueue.E_First);
                 
                     // Assumes the tray has exactly 4 plates, indices 0 to 3.
                     for(int i = 0; i < 4; i++)
@@ -529,7 +529,7 @@ public class C_GameLevel : MonoBehaviour
                     }
             }
 
-            else if(_reset == 1)
+            else if(_reset == (int)C_Enums.LevelReset.E_ClientGoIn)
             {
                 C_OrderItem.f_SetState(false);
             }
@@ -547,12 +547,12 @@ public class C_GameLevel : MonoBehaviour
             m_isOrderFilling = false;
         }
 
-        else if(_reset == 2)
+        else if(_reset == (int)C_Enums.LevelReset.E_Order)
         {
             mc_TrayPlates.f_ScalePlates(true, 2.5f);
         }
 
-        else if(_reset == 3)
+        else if(_reset == (int)C_Enums.LevelReset.E_ClientQueue)
         {
             mh_objCake.GetComponent<C_Cake>().f_ResetCake();
             mh_objCake.transform.localPosition = mc_NullStateObjects.f_GetOrders()[0];
@@ -659,13 +659,13 @@ public class C_GameLevel : MonoBehaviour
     {
         m_step++;
 
-        if(_orderType == 0)
+        if(_orderType == (int)C_Enums.OrderType.E_Cake)
             mh_objCake.GetComponent<C_Cake>().f_SetCakeTable(m_levelNumber, m_step, _elementType);
 
-        if(_orderType == 1)
+        if(_orderType == (int)C_Enums.OrderType.E_Cocktail)
             mh_objCocktail.GetComponent<C_Cocktail>().f_SetCocktailTable(m_levelNumber, m_step, _elementType);
 
-        if(_orderType == 2)
+        if(_orderType == (int)C_Enums.OrderType.E_IceCream)
             mh_objIceCream.GetComponent<C_IceCream>().f_SetIceCreamTable(m_levelNumber, m_step, _elementType);
     }
 
@@ -692,7 +692,7 @@ public class C_GameLevel : MonoBehaviour
                         // For ice cream, the listed level and step pairs drag a spoon rather than
                         // an item. Levels 0–4: step 1. Levels 5–9: steps 1–2. Level 10 and above:
                         // steps 1–3.
-                        if(m_orderType == 2 && ((m_levelNumber < 5 && m_step == 1) || (m_levelNumber > 4 && m_levelNumber < 10 && m_step == 1) || (m_levelNumber > 4 && m_levelNumber < 10 && m_step == 2) || (m_levelNumber > 9 && m_step == 1) || (m_levelNumber > 9 && m_step == 2) || ((m_levelNumber > 9 && m_step == 3))))
+                        if(m_orderType == (int)C_Enums.OrderType.E_IceCream && ((m_levelNumber < 5 && m_step == 1) || (m_levelNumber > 4 && m_levelNumber < 10 && m_step == 1) || (m_levelNumber > 4 && m_levelNumber < 10 && m_step == 2) || (m_levelNumber > 9 && m_step == 1) || (m_levelNumber > 9 && m_step == 2) || ((m_levelNumber > 9 && m_step == 3))))
                         {              
                             f_SetSpoonFollowingState(true);
                         }
@@ -813,7 +813,7 @@ public class C_GameLevel : MonoBehaviour
                     }
                 }
 
-                else if(f_GetGameState() == -1)
+                else if(f_GetGameState() == (int)C_Enums.GameState.E_Ended_Lose)
                 {
                     C_OrderItem.f_SetState(false);
                     f_SetOrderFollowingState(false);

@@ -76,7 +76,7 @@ public class C_Helper : MonoBehaviour
         object[] _fromAToB = new object[1] { 0 };
         switch (_orderType)
         {
-            case 0:
+            case (int)C_Enums.OrderType.E_Cake:
                 switch (_step)
                 {
                     case -1:
@@ -93,13 +93,13 @@ public class C_Helper : MonoBehaviour
                         _fromAToB[0] = 0;
                         StartCoroutine("fromAToB", _fromAToB);
                         break;
-                    case 7:
+                    case (int)C_Enums.ToppingsCounter.E_Cake:
                         _fromAToB[0] = 1;
                         StartCoroutine("fromAToB", _fromAToB);
                         break;
                 }
                 break;
-            case 1:
+            case (int)C_Enums.OrderType.E_Cocktail:
                 switch (_step)
                 {
                     case -1:
@@ -122,13 +122,13 @@ public class C_Helper : MonoBehaviour
                         _fromAToB[0] = 0;
                         StartCoroutine("fromAToB", _fromAToB);
                         break;
-                    case 7:
+                    case (int)C_Enums.ToppingsCounter.E_Cocktail:
                         _fromAToB[0] = 1;
                         StartCoroutine("fromAToB", _fromAToB);
                         break;
                 }
                 break;
-            case 2:
+            case (int)C_Enums.OrderType.E_IceCream:
                 switch (_step)
                 {
                     case -1:
@@ -151,7 +151,7 @@ public class C_Helper : MonoBehaviour
                         _fromAToB[0] = 0;
                         StartCoroutine("fromAToB", _fromAToB);
                         break;
-                    case 13:
+                    case (int)C_Enums.ToppingsCounter.E_IceCream:
                         _fromAToB[0] = 1;
                         StartCoroutine("fromAToB", _fromAToB);
                         break;

@@ -210,7 +210,7 @@ public class C_IceCream : MonoBehaviour {
             mmh_decoration_3[i].sprite = md_iceCreamDecorations[((List<Decorations>)_dict[4])[i].m_idType][((List<Decorations>)_dict[4])[i].m_idDecoration];
         }
 
-        mc_Helper.f_StartCount(2, -1);
+        mc_Helper.f_StartCount((int)C_Enums.OrderType.E_IceCream, -1);
     }
 
     //мороженое на столике
@@ -311,7 +311,7 @@ public class C_IceCream : MonoBehaviour {
         // Sets the tray filling state to true here. This method never sets it back to false.
         C_GameLevel.f_SetTrayFillingState(true);
         yield return new WaitForSeconds(2);
-        mc_TrayPlates.f_SetPlates(2, (int)parms[0], (int)parms[1]);
+        mc_TrayPlates.f_SetPlates((int)C_Enums.OrderType.E_IceCream, (int)parms[0], (int)parms[1]);
     }
 
     // сбросить мороженое на столике

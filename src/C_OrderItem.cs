@@ -106,7 +106,7 @@ public class C_OrderItem : MonoBehaviour
     {
         md_OrderItem.Clear();
 
-        if (_orderType == 0) //Cake
+        if (_orderType == (int)C_Enums.OrderType.E_Cake)
         {
             md_OrderItem.Add(0, Random.Range(0, 5)); // cake type
 
@@ -145,7 +145,7 @@ public class C_OrderItem : MonoBehaviour
 
             md_OrderItem.Add(4, Random.Range(0, 7)); // cake decorations
         }
-        else if (_orderType == 1) //Cocktail
+        else if (_orderType == (int)C_Enums.OrderType.E_Cocktail)
         {
             md_OrderItem.Add(0, Random.Range(0, 5)); // cocktail type    
             md_OrderItem.Add(1, Random.Range(0, 5)); // glass size 
@@ -155,7 +155,7 @@ public class C_OrderItem : MonoBehaviour
             md_OrderItem.Add(3, Random.Range(0, 5)); // drink 1       
             md_OrderItem.Add(4, Random.Range(0, 5)); // drink 2               
         }
-        else if (_orderType == 2) //IceCream
+        else if (_orderType == (int)C_Enums.OrderType.E_IceCream)
         {
             md_OrderItem.Add(0, Random.Range(0, 5)); // icecream type
 

@@ -328,7 +328,7 @@ public class C_Plate : MonoBehaviour
     {
         // For order type 2 during steps 1 to 3 the spoon follows the cursor and the plate stays
         // put; every other case moves the plate itself.
-        if (_orderType == 2)
+        if (_orderType == (int)C_Enums.OrderType.E_IceCream)
         {
             if (_step == 1 || _step == 2 || _step == 3)
             {
@@ -361,7 +361,7 @@ public class C_Plate : MonoBehaviour
     /// </summary>
     public void f_Release(int _gameMode, int _levelNumber, int _step)
     {
-        if (mc_GameLevel.f_GetGameState() != -1)
+        if (mc_GameLevel.f_GetGameState() != (int)C_Enums.GameState.E_Ended_Lose)
         {
             f_OnTable();
             // The step is advanced with the current element after f_OnTable has already reset the

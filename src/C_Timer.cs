@@ -72,7 +72,7 @@ public class C_Timer : MonoBehaviour
     {
         float factor = 1.00f;
 
-        if ((int)_gameMode == 0 || _gameMode == C_Enums.GameMode.Cocktail)
+        if (_gameMode == C_Enums.GameMode.Cake || _gameMode == C_Enums.GameMode.Cocktail)
         {
             factor = 1.00f;
         }

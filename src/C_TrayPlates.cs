@@ -127,7 +127,7 @@ public class C_TrayPlates : MonoBehaviour
     {
         switch (_orderType)
         {
-            case 0:
+            case (int)C_Enums.OrderType.E_Cake:
                 switch (_step)
                 {
                     case 0:
@@ -159,7 +159,7 @@ public class C_TrayPlates : MonoBehaviour
                         break;
                 }
                 break;
-            case 1:
+            case (int)C_Enums.OrderType.E_Cocktail:
                 switch(_step)
                 {
                     case 0:
@@ -193,7 +193,7 @@ public class C_TrayPlates : MonoBehaviour
                         break;
                 }
                 break;
-            case 2:
+            case (int)C_Enums.OrderType.E_IceCream:
                 switch(_step)
                 {
                     case 0:
