@@ -127,61 +127,61 @@ public class C_Timer : MonoBehaviour
     /// </summary>
     public void f_SetSpritesTimer()
     {
-        int _minutes_100 = 0;
-        int _minutes_010 = 0;
-        int _minutes_001 = 0;
-        int _minutes_000 = 0;
+        int _minutes_10 = 0;
+        int _minutes_1 = 0;
+        int _seconds_10 = 0;
+        int _seconds_1 = 0;
 
-        float _currentTime = m_maxTime - m_currentTime;
+        float _timeLeft = m_maxTime - m_currentTime;
 
-        if (_currentTime >= 600)
+        if (_timeLeft >= 600)
         {
-            _minutes_100 = Mathf.CeilToInt(_currentTime) / 600;
+            _minutes_10 = Mathf.CeilToInt(_timeLeft) / 600;
         }
 
         else
         {
-            _minutes_100 = 0;
+            _minutes_10 = 0;
         }
 
-        if (Mathf.CeilToInt(_currentTime) % 600 >= 60)
+        if (Mathf.CeilToInt(_timeLeft) % 600 >= 60)
         {
-            _minutes_010 = Mathf.CeilToInt(_currentTime) % 600 / 60;
+            _minutes_1 = Mathf.CeilToInt(_timeLeft) % 600 / 60;
         }
 
         else
         {
-            _minutes_010 = 0;
+            _minutes_1 = 0;
         }
 
-        if (Mathf.CeilToInt(_currentTime) % 600 % 60 >= 10)
+        if (Mathf.CeilToInt(_timeLeft) % 600 % 60 >= 10)
         {
-            _minutes_001 = Mathf.CeilToInt(_currentTime) % 600 % 60 / 10;
+            _seconds_10 = Mathf.CeilToInt(_timeLeft) % 600 % 60 / 10;
         }
 
         else
         {
-            _minutes_001 = 0;
+            _seconds_10 = 0;
         }
 
-        if (Mathf.CeilToInt(_currentTime) % 600 % 60 % 10 >= 1)
+        if (Mathf.CeilToInt(_timeLeft) % 600 % 60 % 10 >= 1)
         {
-            _minutes_000 = Mathf.CeilToInt(_currentTime) % 600 % 60 % 10;
+            _seconds_1 = Mathf.CeilToInt(_timeLeft) % 600 % 60 % 10;
         }
 
         else
         {
-            _minutes_000 = 0;
+            _seconds_1 = 0;
         }
 
-        mh_timer[0].sprite = mm_numbers[_minutes_100];
-        mh_timer[1].sprite = mm_numbers[_minutes_010];
-        mh_timer[2].sprite = mm_numbers[_minutes_001];
-        mh_timer[3].sprite = mm_numbers[_minutes_000];
+        mh_timer[0].sprite = mm_numbers[_minutes_10];
+        mh_timer[1].sprite = mm_numbers[_minutes_1];
+        mh_timer[2].sprite = mm_numbers[_seconds_10];
+        mh_timer[3].sprite = mm_numbers[_seconds_1];
 
         // The last digits are drawn first, then once the remaining time reaches zero the client
         // fails and the timer stops itself, so the fail happens only once.
-        if (_currentTime <= 0)
+        if (_timeLeft <= 0)
         {
             mc_GameLevel.f_FailClient();
             StopAllCoroutines();
